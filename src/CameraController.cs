@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum CAMERA_State {
+	Intro, GamePlay, LevelComplete, LevelFail
+}
+
 public class CameraController : MonoBehaviour {
 
 	[SerializeField]

@@ -2,6 +2,14 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum GEAR_SHIFT_STATES {
+	EARLY, PERFECT, LATE
+}
+
+public enum GEAR_STATES {
+	START, FIRST, SECOND, THIRD, FOURTH, FIFTH
+}
+
 /// <summary>
 /// The race screen's controller. Update hands the current gear number to Gear every frame, and Gear
 /// moves the shift pointer. BtnAccelerationOff and BtnGearPress grade the pointer through
