@@ -123,10 +123,10 @@ public class DailyBonusPage : MonoBehaviour {
 
 	public void CheckDailyBonus(){
 		System.TimeSpan td = GetFromLastTimer ();
-			// From count 6 on, each new day offers button 5 again, and the count stays at 6.
+			// From count 6 on, each new day offers button 6 (day 7+), and the count stays at 6.
 			if (GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6  && td.Days >= 1) {
 				GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
-				SetCliamButton (5);
+				SetCliamButton (6);
 				openThis = true;
 				return;
 			}
