@@ -76,6 +76,10 @@ public class Scene {
 		return new Sprite { name = name };
 	}
 
+	public GameObject Find (string name) {
+		return objects.First (g => g.name == name);
+	}
+
 	public bool Press (string name) {
 		return Tap (name, true);
 	}
