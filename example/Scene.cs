@@ -57,8 +57,8 @@ public class Scene {
 		return array;
 	}
 
-	Text Label (string name, GameObject parent, string text = "") {
-		return Add<Text> (Obj (name, parent), ("text", text));
+	Text Label (string name, GameObject parent) {
+		return Obj (name, parent).AddComponent<Text> ();
 	}
 
 	Image Picture (string name, GameObject parent, bool active = true) {
