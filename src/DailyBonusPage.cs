@@ -123,7 +123,7 @@ public class DailyBonusPage : MonoBehaviour {
 
 	public void CheckDailyBonus(){
 		System.TimeSpan td = GetFromLastTimer ();
-			// From count 6 on, each new day offers button 6 (day 7+), and the count stays at 6.
+			// From count 6 on, each new day offers button 6 (day 7+), and the count goes back to 6.
 			if (GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6  && td.Days >= 1) {
 				GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
 				SetCliamButton (6);
@@ -137,12 +137,11 @@ public class DailyBonusPage : MonoBehaviour {
 			openThis = true;
 			return;
 		} else { 
-			// After at least a full day, the button at the current count is offered and the count
-			// advances. For example, count 2 offers 1500 coins and becomes 3.
+			// After at least a full day, the button at the current count is offered, and claiming
+			// it advances the count. For example, count 2 offers 1500 coins and becomes 3.
 			if (td.Days >= 1) {
 			int index = GameDataHandler.Instance.GameData.DailyBonusDayCount ;
 				Debug.Log("Day Index" + index);
-				GameDataHandler.Instance.GameData.DailyBonusDayCount = index+1;
 				SetCliamButton (index );
 				openThis = true;
 			}else{
@@ -157,6 +156,7 @@ public class DailyBonusPage : MonoBehaviour {
 	public void ClaimButtonClick(int index){
 		// The claim time is saved first so the next check measures from this claim.
 		StartTimer ();
+		GameDataHandler.Instance.GameData.DailyBonusDayCount = index + 1;
 		GlobalVariables.AddCoins (DailyCashAmount [index],false);
 		ClaimButtons [index].interactable = false;
 		Close ();

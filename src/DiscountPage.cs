@@ -16,7 +16,8 @@ public class DiscountPage : MonoBehaviour {
     public void Open()
     {
         this.gameObject.SetActive(true);
-        // Grows from zero to the scale the object already has.
+        // Grows from zero to full scale; Close leaves the page at zero.
+        this.transform.localScale = Vector3.one;
         iTween.ScaleFrom (this.gameObject, iTween.Hash ("scale", Vector3.zero, "time", 0.75f, "easeType", iTween.EaseType.easeOutBack));
     }
 

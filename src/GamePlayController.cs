@@ -143,13 +143,13 @@ public class GamePlayController : MonoBehaviour {
 		progress = 0;
 		startBoost = 1;
 
-		// Multiplies in place, so a second call would compound. Example for speedVal3: 6 × 0.0167
-		// (60 fps) × 45 ≈ 4.5 units per frame.
-		speedVal1 = speedVal1 * Time.deltaTime * MultiplyValue;
-		speedVal2 = speedVal2 * Time.deltaTime * MultiplyValue;
-		speedVal3 = speedVal3 * Time.deltaTime * MultiplyValue;
-		speedVal4 = speedVal4 * Time.deltaTime * MultiplyValue;
-		speedVal5 = speedVal5 * Time.deltaTime * MultiplyValue;
+		// Multiplies in place, so a second call would compound. Example for speedVal3: 6 × 45 = 270
+		// units a second, which the pointer moves times each frame's deltaTime (4.5 at 60 fps).
+		speedVal1 = speedVal1 * MultiplyValue;
+		speedVal2 = speedVal2 * MultiplyValue;
+		speedVal3 = speedVal3 * MultiplyValue;
+		speedVal4 = speedVal4 * MultiplyValue;
+		speedVal5 = speedVal5 * MultiplyValue;
 	}
 
 
@@ -211,11 +211,11 @@ public class GamePlayController : MonoBehaviour {
 			// Rises while the accelerate button is held and falls back toward 0 once it is
 			// released.
 			if(isOn && pointerPosition < 1) {
-				strikePointerPosition += speedVal3;
+				strikePointerPosition += speedVal3 * Time.deltaTime;
 				SetStrikePosition();
 
 			} else if(isAcceleratePressed && pointerPosition > 0) {
-				strikePointerPosition -= speedVal3;
+				strikePointerPosition -= speedVal3 * Time.deltaTime;
 				SetStrikePosition();
 			}
 
@@ -233,11 +233,11 @@ public class GamePlayController : MonoBehaviour {
 			// The flag latches once the pointer is at or below the floor, so the fast drop happens
 			// only once per gear and the slow climb follows.
 			if(pointerPosition > 0.2 && !isGearFirst) {
-				strikePointerPosition -= speedVal5;
+				strikePointerPosition -= speedVal5 * Time.deltaTime;
 				SetStrikePosition();
 			} else if(pointerPosition < 1) {
 				isGearFirst = true;
-				strikePointerPosition += speedVal1;
+				strikePointerPosition += speedVal1 * Time.deltaTime;
 				SetStrikePosition();
 			}
 
@@ -254,11 +254,11 @@ public class GamePlayController : MonoBehaviour {
 
 
 			if(pointerPosition > 0.3 && !isGearSecond) {
-				strikePointerPosition -= speedVal5;
+				strikePointerPosition -= speedVal5 * Time.deltaTime;
 				SetStrikePosition();
 			} else if(pointerPosition < 1) {
 				isGearSecond = true;
-				strikePointerPosition += speedVal1;
+				strikePointerPosition += speedVal1 * Time.deltaTime;
 				SetStrikePosition();
 			}
 
@@ -275,11 +275,11 @@ public class GamePlayController : MonoBehaviour {
 			Marks[3].enabled = true;
 
 			if(pointerPosition > 0.4 && !isGearThird) {
-				strikePointerPosition -= speedVal4;
+				strikePointerPosition -= speedVal4 * Time.deltaTime;
 				SetStrikePosition();
 			} else if(pointerPosition < 1) {
 				isGearThird = true;
-				strikePointerPosition += speedVal1;
+				strikePointerPosition += speedVal1 * Time.deltaTime;
 				SetStrikePosition();
 			}
 
@@ -297,11 +297,11 @@ public class GamePlayController : MonoBehaviour {
 			Marks[3].enabled = false;
 
 			if(pointerPosition > 0.4 && !isGearFourth) {
-				strikePointerPosition -= speedVal5;
+				strikePointerPosition -= speedVal5 * Time.deltaTime;
 				SetStrikePosition();
 			} else if(pointerPosition < 1) {
 				isGearFourth = true;
-				strikePointerPosition += speedVal2;
+				strikePointerPosition += speedVal2 * Time.deltaTime;
 				SetStrikePosition();
 			}
 
@@ -444,7 +444,7 @@ public class GamePlayController : MonoBehaviour {
 		// Climbs to 1, then the else branch pulls it back a step, so it hovers at the top until
 		// the player shifts.
 		if(pointerPosition < 1) {
-			strikePointerPosition += speedVal2;
+			strikePointerPosition += speedVal2 * Time.deltaTime;
 			SetStrikePosition();
 
 			if(pointerPosition > 0.5f) {
@@ -453,7 +453,7 @@ public class GamePlayController : MonoBehaviour {
 				BtnGear.gameObject.GetComponent<Image>().sprite = BtnGearRed;
 			}
 		} else if(isAcceleratePressed && pointerPosition > 0) {
-			strikePointerPosition -= speedVal2;
+			strikePointerPosition -= speedVal2 * Time.deltaTime;
 			SetStrikePosition();
 		}
 
@@ -514,12 +514,12 @@ public class GamePlayController : MonoBehaviour {
 
 	/// <summary>
 	/// The boost is the meter fill times 10: a full meter adds 10 to changeVal, half adds 5.
-	/// RemoveNitroSpeed subtracts whatever currentNitroValue holds when it runs 5 s later.
+	/// currentNitroValue sums the boosts still on; RemoveNitroSpeed takes them off 5 s later.
 	/// </summary>
 	public void NitrousPressed() {
-		currentNitroValue = TEX_BOOST_FILL.fillAmount * 10f;
+		currentNitroValue += TEX_BOOST_FILL.fillAmount * 10f;
 
-		PlayerBoatHandler.Instance.changeVal += (currentNitroValue);
+		PlayerBoatHandler.Instance.changeVal += (TEX_BOOST_FILL.fillAmount * 10f);
 		nitroEffect.SetActive(true);
 		Invoke("RemoveNitroSpeed", 5f);
 
@@ -537,6 +537,7 @@ public class GamePlayController : MonoBehaviour {
 
 	public void RemoveNitroSpeed() {
 		PlayerBoatHandler.Instance.changeVal -= (currentNitroValue);
+		currentNitroValue = 0;
 
 		nitroEffect.SetActive(false);
 	}

@@ -38,8 +38,8 @@ public class MenuTests : SceneTest {
 
 	[Theory]
 	[InlineData (0, -1, 0, 1)]  // no saved time: day 1
-	[InlineData (2, 25, 2, 3)]  // a day after a claim: button n, and the count moves on
-	[InlineData (6, 25, 6, 6)]  // from count 6: day 7+, and the count stays
+	[InlineData (2, 25, 2, 3)]  // a day after a claim: button n, and the claim moves the count on
+	[InlineData (6, 25, 6, 7)]  // from count 6: day 7+ (the next check sets 6 again)
 	[InlineData (3, 5, -1, 3)]  // under a day: the page stays shut
 	public void DailyBonusOffersTheDayAndPaysIt (int count, int hoursAgo, int offered, int countAfter) {
 		Scene s = Scene.Menu ();
@@ -49,9 +49,11 @@ public class MenuTests : SceneTest {
 			Data.DailyBonusTime = DateTime.Now.AddHours (-hoursAgo).ToString ();
 		}
 		Engine.Run (3.1f);
-		Assert.Equal (countAfter, Data.DailyBonusDayCount);
+		s = Scene.Load ("menu");  // a launch without a claim offers the same day again
+		Engine.Run (3.1f);
 		if (offered < 0) {
 			Assert.DoesNotContain ("DailyBonusPage", Screen (s));
+			Assert.Equal (countAfter, Data.DailyBonusDayCount);
 			return;
 		}
 		for (int i = 0; i < 7; i++) {
@@ -59,6 +61,7 @@ public class MenuTests : SceneTest {
 		}
 		Assert.True (s.Press ("Day" + (offered + 1)));
 		Assert.Equal (500 * (offered + 1), GlobalVariables.GameCash);
+		Assert.Equal (countAfter, Data.DailyBonusDayCount);
 		Assert.InRange (DateTime.Now - DateTime.Parse (Data.DailyBonusTime), TimeSpan.Zero, TimeSpan.FromMinutes (1));
 		Assert.DoesNotContain ("DailyBonusPage", Screen (s));
 	}
@@ -81,6 +84,9 @@ public class MenuTests : SceneTest {
 		Assert.True (Scale (s, "DiscountPage") < 1);
 		Engine.Run (0.3f);
 		Assert.DoesNotContain ("DiscountPage", Screen (s));
+		s.Press ("Offer");
+		Engine.Run (1);
+		Assert.Equal (1, Scale (s, "DiscountPage"), 3);
 	}
 
 	[Theory]

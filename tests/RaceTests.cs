@@ -133,6 +133,7 @@ public class RaceTests : SceneTest {
 		Assert.Equal (before + boost, PlayerBoatHandler.Instance.changeVal, 3);
 		Assert.Contains ("NitroEffect", Screen (s));
 		Assert.False (Data.HelpPref);
+		Assert.True (s.Press ("Nitro"));  // again on the empty meter: adds nothing, and the first boost still ends
 		Engine.Run (4.9f);
 		Assert.Equal (before + boost, PlayerBoatHandler.Instance.changeVal, 3);
 		Engine.Run (0.2f);
