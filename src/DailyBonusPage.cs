@@ -87,7 +87,7 @@ public class DailyBonusPage : MonoBehaviour {
 			}
 		}
 	}
-	void SetCliamButton(int index){
+	void SetClaimButton(int index){
 		for (int i = 0; i < ClaimButtons.Length; i++) {
 			ClaimButtons[i].interactable = false;
 		}
@@ -105,14 +105,11 @@ public class DailyBonusPage : MonoBehaviour {
 
 	public System.TimeSpan GetFromLastTimer()
 	{
-		string Time = "n";
-		System.TimeSpan td;
-		td = new System.TimeSpan();
+		System.TimeSpan td = new System.TimeSpan();
 		// An empty saved time returns a zero span, which CheckDailyBonus treats as a first visit.
 		if (GameDataHandler.Instance.GameData.DailyBonusTime!=string.Empty) {
 			Debug.Log (GameDataHandler.Instance.GameData.DailyBonusTime + " :: Time");
-			Time = GameDataHandler.Instance.GameData.DailyBonusTime;
-			System.DateTime dt = System.DateTime.Parse (Time);
+			System.DateTime dt = System.DateTime.Parse (GameDataHandler.Instance.GameData.DailyBonusTime);
 			td = System.DateTime.Now - dt;
 		}else {
 			print("Not saved time..");
@@ -126,14 +123,14 @@ public class DailyBonusPage : MonoBehaviour {
 			// From count 6 on, each new day offers button 6 (day 7+), and the count goes back to 6.
 			if (GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6  && td.Days >= 1) {
 				GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
-				SetCliamButton (6);
+				SetClaimButton (6);
 				openThis = true;
 				return;
 			}
 		// A zero span means no claim time was saved, so the streak restarts at day 1.
 		if (td.Minutes == 0 && td.Seconds == 0 && td.Hours == 0 && td.Days == 0) {
 			GameDataHandler.Instance.GameData.DailyBonusDayCount = 1;
-			SetCliamButton (0);
+			SetClaimButton (0);
 			openThis = true;
 			return;
 		} else { 
@@ -142,7 +139,7 @@ public class DailyBonusPage : MonoBehaviour {
 			if (td.Days >= 1) {
 			int index = GameDataHandler.Instance.GameData.DailyBonusDayCount ;
 				Debug.Log("Day Index" + index);
-				SetCliamButton (index );
+				SetClaimButton (index );
 				openThis = true;
 			}else{
 				Close ();
