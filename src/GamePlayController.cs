@@ -159,8 +159,8 @@ public class GamePlayController : MonoBehaviour {
 		// 116.75 gives 0.75. Nothing clamps, so one step can carry it slightly past 0 or 1.
 		pointerPosition = (strikePointerPosition + 233.5f) / 467f;
 
-		strikeObject.gameObject.transform.localPosition = new Vector3(strikePointerPosition,
-			strikeObject.gameObject.transform.localPosition.y, strikeObject.gameObject.transform.localPosition.z);
+		strikeObject.transform.localPosition = new Vector3(strikePointerPosition,
+			strikeObject.transform.localPosition.y, strikeObject.transform.localPosition.z);
 
 		strikeObject.SetActive(true);
 	}
@@ -705,7 +705,7 @@ public class GamePlayController : MonoBehaviour {
 			if((val >= 0.62f && val <= 0.7f) && GameStates.currentState != GAME_STATE.LEVEL_WIN) {
 				LaunchBoat(GEAR_SHIFT_STATES.PERFECT);
 				GameManager.Instance.CoinsCollected = GameManager.Instance.CoinsCollected + 100;
-				GameManager.Instance.perfectShifts = GameManager.Instance.perfectShifts + 1;
+				GameManager.Instance.perfectShifts++;
 				PlayerBoatHandler.Instance.ChangeMoveVal(6);
 				Debug.Log("PERFECT");
 				TEX_SHIFT_STATUS.enabled = true;
@@ -746,7 +746,7 @@ public class GamePlayController : MonoBehaviour {
 			if((val >= 0.7f && val <= 0.78f) && GameStates.currentState != GAME_STATE.LEVEL_WIN) {
 				LaunchBoat(GEAR_SHIFT_STATES.PERFECT);
 				GameManager.Instance.CoinsCollected = GameManager.Instance.CoinsCollected + 100;
-				GameManager.Instance.perfectShifts = GameManager.Instance.perfectShifts + 1;
+				GameManager.Instance.perfectShifts++;
 				PlayerBoatHandler.Instance.ChangeMoveVal(6);
 				Debug.Log("PERFECT");
 				TEX_SHIFT_STATUS.enabled = true;
